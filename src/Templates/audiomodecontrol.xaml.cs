@@ -1,0 +1,29 @@
+namespace FollowerSkin.Templates
+{
+    using System.Windows;
+    using System.Windows.Controls;
+    using System.Windows.Markup;
+    using Flow.Core;
+    using Flow.Core.WinSDKHelpers;
+    using Flow.Core.Localization;
+    using System.Windows.Media.Animation;
+
+    /// <summary>
+    /// AudioModeControl.xaml 的交互逻辑
+    /// </summary>
+    public partial class AudioModeControl : UserControl
+    {
+        public AudioModeControl()
+        {
+        }
+
+        public void SetAutoMode(bool mode)
+        {
+        }
+
+        public void SetControlMode()
+        {
+
+        }
+    }
+}
