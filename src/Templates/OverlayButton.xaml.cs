@@ -6,6 +6,7 @@ using System;
 using Flow.Core;
 using Microsoft.Win32;
 using GlobalDefs = Flow.Core.GlobalDefinitions;
+using WinSDKHelpers = Flow.Core.WinSDKHelpers;
 using Flow.Core.Localization;
 
 namespace FollowerSkin.Templates
