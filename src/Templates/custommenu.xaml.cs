@@ -104,6 +104,12 @@ namespace FollowerSkin.Templates
                 return;
             }
 
+            if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Bypass)
+            {
+                SkinClass.SetSspMode(GlobalDefinitions.SspValues.SSP_BYPASS);
+                return;
+            }
+
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.SA_MultipleVoices)
             {
                 SkinClass.SetSspMode(GlobalDefinitions.SspValues.SSP_OTHERS);
