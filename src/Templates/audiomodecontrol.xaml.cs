@@ -15,6 +15,7 @@ namespace FollowerSkin.Templates
     {
         public AudioModeControl()
         {
+            this.InitializeComponent();
         }
 
         public void SetAutoMode(bool mode)
