@@ -21,20 +21,20 @@ namespace FollowerSkin.Templates
             ContentPresenter contentPresenter = this.FindChild<ContentPresenter>(sender as DependencyObject, "cpContextMenu");
             image = this.FindChild<Image>(sender as DependencyObject, "imgCheck");
 
-            var orignalDsmStatus = -1;
-            RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref orignalDsmStatus);
-            orignalDsmStatus &= ~(1 << 30);
+            var originalModeStatus = -1;
+            RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "ModeStatus", ref originalModeStatus);
+            originalModeStatus &= ~(1 << 30);
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Movie)
             {
-                this.image.Visibility = (orignalDsmStatus == (int)GlobalDefinitions.OutputModeValues.AOM_MOVIE) ? Visibility.Visible : Visibility.Hidden;
+                this.image.Visibility = (originalModeStatus == (int)GlobalDefinitions.OutputModeValues.AOM_MOVIE) ? Visibility.Visible : Visibility.Hidden;
             }
             else if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Music)
             {
-                this.image.Visibility = (orignalDsmStatus == (int)GlobalDefinitions.OutputModeValues.AOM_MUSIC) ? Visibility.Visible : Visibility.Hidden;
+                this.image.Visibility = (originalModeStatus == (int)GlobalDefinitions.OutputModeValues.AOM_MUSIC) ? Visibility.Visible : Visibility.Hidden;
             }
             else if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Voice)
             {
-                this.image.Visibility = (orignalDsmStatus == (int)GlobalDefinitions.OutputModeValues.AOM_VOICE) ? Visibility.Visible : Visibility.Hidden;
+                this.image.Visibility = (originalModeStatus == (int)GlobalDefinitions.OutputModeValues.AOM_VOICE) ? Visibility.Visible : Visibility.Hidden;
             }
 
             var originalSspStatus = -1;
