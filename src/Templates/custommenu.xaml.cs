@@ -39,7 +39,7 @@ namespace FollowerSkin.Templates
 
             var originalSspStatus = -1;
             RegistryUtils.ReadInt32(Microsoft.Win32.RegistryHive.LocalMachine, GlobalDefinitions.AppSyncKey, "SspStatus", ref originalSspStatus);
-            originalSspStatus &= ~(1 << 30);
+            originalSspStatus &= ~(int)GlobalDefinitions.SspValues.UserSetSquelchState;
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.SA_OnlyMyVoice)
             {
                 this.image.Visibility = (originalSspStatus == (int)GlobalDefinitions.SspValues.SSP_ONLY_ME) ? Visibility.Visible : Visibility.Hidden;
@@ -82,19 +82,19 @@ namespace FollowerSkin.Templates
             ContentPresenter contentPresenter = this.FindChild<ContentPresenter>(sender as DependencyObject, "cpContextMenu");
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Movie)
             {
-                SkinClass.SetOutputMode(Flow.Core.GlobalDefinitions.OutputModeValues.AOM_MOVIE);
+                SkinClass.SetOutputMode(GlobalDefinitions.OutputModeValues.AOM_MOVIE);
                 return;
             }
 
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Music)
             {
-                SkinClass.SetOutputMode(Flow.Core.GlobalDefinitions.OutputModeValues.AOM_MUSIC);
+                SkinClass.SetOutputMode(GlobalDefinitions.OutputModeValues.AOM_MUSIC);
                 return;
             }
 
             if ((string)contentPresenter.Content == LocalizableStrings.NamedStrings.Voice)
             {
-                SkinClass.SetOutputMode(Flow.Core.GlobalDefinitions.OutputModeValues.AOM_VOICE);
+                SkinClass.SetOutputMode(GlobalDefinitions.OutputModeValues.AOM_VOICE);
                 return;
             }
 
