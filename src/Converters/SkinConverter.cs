@@ -9,8 +9,7 @@ namespace FollowerSkin.Converters
     {
         public static Color Convert(string parameter)
         {
-            object result = new SkinConverter().Convert(null, null, parameter, null);
-            SolidColorBrush brush = result as SolidColorBrush;
+            SolidColorBrush brush = new SkinConverter().Convert(null, null, parameter, null) as SolidColorBrush;
             return brush != null ? brush.Color : default(Color);
         }
 
@@ -29,11 +28,11 @@ namespace FollowerSkin.Converters
             }
             else if (parm == "ButtonHeight")
             {
-                return Double.Parse(SkinSettings.IntButtonHeight.ToString());
+                return (double)SkinSettings.IntButtonHeight;
             }
             else if (parm == "ButtonWidth")
             {
-                return Double.Parse(SkinSettings.IntButtonWidth.ToString());
+                return (double)SkinSettings.IntButtonWidth;
             }
             else if (parm == "SspMyVoiceImage")
             {
