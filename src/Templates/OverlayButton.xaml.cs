@@ -18,7 +18,7 @@ namespace FollowerSkin.Templates
             InitializeComponent();
         }
 
-        #region ImageFacades
+        #region Image
 
         public static readonly DependencyProperty ImageProperty = DependencyProperty.Register(
             "Image", typeof(ImageSource), typeof(OverlayButton), new UIPropertyMetadata(null));
@@ -224,8 +224,6 @@ namespace FollowerSkin.Templates
 
         #region ButtonType
 
-        #region Image fields
-
         /// <summary>
         /// Selects which kind of button this is
         /// </summary>
@@ -282,8 +280,6 @@ namespace FollowerSkin.Templates
                 SetValue(ButtonTypeProperty, value);
             }
         }
-
-        #endregion
 
         #endregion
     }
