@@ -98,7 +98,7 @@ namespace FollowerSkin.Templates
 
             // If this is the first access, the squelch bit was set or the value
             // isn't known, we need to pull the old registry value.
-            if (firstSspAccess | hasSetSquelchBit | value == GlobalDefs.SspValues.Unknown)
+            if (firstSspAccess || hasSetSquelchBit || value == GlobalDefs.SspValues.Unknown)
             {
                 WinSDKHelpers.RegistryUtils.ReadInt32(RegistryHive.LocalMachine,
                     GlobalDefs.AppSyncKey, "SspStatus", ref lastSsp);
