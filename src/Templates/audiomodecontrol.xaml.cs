@@ -9,7 +9,7 @@ namespace FollowerSkin.Templates
     using System.Windows.Media.Animation;
 
     /// <summary>
-    /// AudioModeControl.xaml 的交互逻辑
+    /// Interaction logic for AudioModeControl.xaml
     /// </summary>
     public partial class AudioModeControl : UserControl
     {

@@ -6,7 +6,7 @@ namespace FollowerSkin.Templates
     using System.Windows.Media.Imaging;
 
     /// <summary>
-    /// ExpandButton.xaml 的交互逻辑
+    /// Interaction logic for ExpandButton.xaml
     /// </summary>
     public partial class ExpandButton : Button
     {
